@@ -1,0 +1,8 @@
+namespace Ixvera.Ctlrsvc.AA
+{
+    public interface IStore
+    {
+        string Name { get; }
+        byte[] Key { get; }
+    }
+}
