@@ -23,6 +23,7 @@ namespace Ixvera.Ctlrsvc.AA
             mAesCng.GenerateKey();          // Generate a new key everytime.. WARNING: Encrypt, decrypt on historical data will break
             mName = name;
             mKey = mAesCng.Key;
+            mAesCng.Dispose();
         }
 
         // This c'tor is used by the product.. The encrypted data is encoded using special obfuscated code..
@@ -35,6 +36,7 @@ namespace Ixvera.Ctlrsvc.AA
 
             mName = name;
             mKey = key;
+            mAesCng.Dispose();
         }
 
         public string Name

@@ -38,7 +38,7 @@ namespace Ixvera.Ctlrsvc.AA
                 IV = this.mAesCng.IV
             };
 
-            ICryptoTransform encrypter = this.mAesCng.CreateEncryptor(this.mKeyStore.Key, ret.IV);
+            using ICryptoTransform encrypter = this.mAesCng.CreateEncryptor(this.mKeyStore.Key, ret.IV);
             byte[] passBytes = Encoding.UTF8.GetBytes(passWord);
 
             using (MemoryStream ms = new MemoryStream())
@@ -68,7 +68,7 @@ namespace Ixvera.Ctlrsvc.AA
 
             string ret = String.Empty;
 
-            ICryptoTransform decrypter = this.mAesCng.CreateDecryptor(this.mKeyStore.Key, twoWayMeta.IV);
+            using ICryptoTransform decrypter = this.mAesCng.CreateDecryptor(this.mKeyStore.Key, twoWayMeta.IV);
 
             // Well, we do not expect exceptional scenarios in these operations..
             // However, this function is also used in testcases to verify encrypt/decrypt operations

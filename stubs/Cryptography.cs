@@ -29,12 +29,14 @@ namespace Ixvera.Proglibs.Cryptography
 
         public override ICryptoTransform CreateEncryptor(byte[] rgbKey, byte[] rgbIV)
         {
-            return CreateAes().CreateEncryptor(rgbKey, rgbIV);
+            using Aes aes = CreateAes();
+            return aes.CreateEncryptor(rgbKey, rgbIV);
         }
 
         public override ICryptoTransform CreateDecryptor(byte[] rgbKey, byte[] rgbIV)
         {
-            return CreateAes().CreateDecryptor(rgbKey, rgbIV);
+            using Aes aes = CreateAes();
+            return aes.CreateDecryptor(rgbKey, rgbIV);
         }
 
         private Aes CreateAes()
