@@ -44,9 +44,9 @@ namespace Ixvera.Ctlrsvc.AA
 
             MainEncryptionContract metaData = this.mSerializerProvider.Deserialize(twoWayEncryptedPassword);
             Dus.Assert(this.mDecryptors.ContainsKey(metaData.Type), "Decryptor doesn't not exists.");
-            var x = this.mDecryptors[metaData.Type].Decrypt(metaData.Metadata as EncryptionDataContract);
+            var password = this.mDecryptors[metaData.Type].Decrypt(metaData.Metadata as EncryptionDataContract);
             Dus.Trace2("Decrypted: xxx");
-            return x;
+            return password;
         }
 
         string Ixvera.IFace.Aai.IPasswordHandler.Encrypt(string plainTextPassword, Ixvera.IFace.Aai.EncryptionType encryptionType)
@@ -67,7 +67,7 @@ namespace Ixvera.Ctlrsvc.AA
                 return false;
             }
 
-            Dus.Trace2(String.Format("Validating password"));
+            Dus.Trace2("Validating password");
 
             MainEncryptionContract metaData = this.mSerializerProvider.Deserialize(encryptedPassword);
             Dus.Assert(this.mDecryptors.ContainsKey(metaData.Type), "Decryptor does not exists.");
