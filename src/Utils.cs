@@ -17,7 +17,7 @@ namespace Ixvera.Ctlrsvc.AA
     /// </summary>
     public class Utils
     {
-        private static RNGCng rndcng = new RNGCng();
+        private static RNGCng mRandomByteGenerator = new RNGCng();
 
         public static void Trace2(string msg,
                                   [CallerFilePath] string file = "",
@@ -54,7 +54,7 @@ namespace Ixvera.Ctlrsvc.AA
 
             byte[] rnd = new byte[rndlen];
 
-            rndcng.GetBytes(rnd);
+            mRandomByteGenerator.GetBytes(rnd);
 
             return rnd.ToHexString();
         }
