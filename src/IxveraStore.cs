@@ -5,18 +5,18 @@ namespace Ixvera.Ctlrsvc.AA
     public class IxveraStore : AesKeyProviderStore
     {
 
-        private static readonly byte[] mTmpKey;
+        private static readonly byte[] mCodeKey;
 
         static IxveraStore()
         {
             int size;
             // Initialize the key..
             IxveraSecrecyStore.GetCodeKeySize(out size);
-            mTmpKey = new byte[size];
-            IxveraSecrecyStore.GetCodeKey(mTmpKey,out size);
+            mCodeKey = new byte[size];
+            IxveraSecrecyStore.GetCodeKey(mCodeKey,out size);
         }
 
-        public IxveraStore() : base ("Ixvera global key store", mTmpKey)
+        public IxveraStore() : base ("Ixvera global key store", mCodeKey)
         {
         }
     }
