@@ -68,14 +68,14 @@ namespace Ixvera.Ctlrsvc.AA
             };
 
             // Serializer will automatically write this to IO device
-            using (StringWriter ms = new StringWriter())
+            using (StringWriter sw = new StringWriter())
             {
-                using (XmlWriter w = XmlWriter.Create(ms, this.mWriterSettings))
+                using (XmlWriter w = XmlWriter.Create(sw, this.mWriterSettings))
                 {
                     try
                     {
                         this.mSerializer.Serialize(w, mainEncryption, this.mNoNameSpace);
-                        ret = ms.ToString();
+                        ret = sw.ToString();
                     }
                     catch(Exception e)
                     {
